@@ -61,7 +61,7 @@ public class hierarchyComponent : MonoBehaviour {
             {
                 if(objects.Count>0)
                 {
-                    if(i-1>0)
+                    if(i-1>=0)
                     {
                         if(objects[i-1]!=null)
                         {

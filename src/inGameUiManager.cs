@@ -264,7 +264,7 @@ public class inGameUiManager : MonoBehaviour {
     public void showWinPanel(bool value,bool playAudio)
     {
         adsController.instance.showInterstitial();
-        if (winClip)
+        if (winClip && playAudio)
             aSource.PlayOneShot(winClip);
         win = value;
         winText.text = winMessage;
@@ -279,8 +279,8 @@ public class inGameUiManager : MonoBehaviour {
     public void showWinPanel(bool value, bool playAudio, AudioClip clip)
     {
         adsController.instance.showInterstitial();
-        if (winClip)
-            aSource.PlayOneShot(winClip);
+        if (clip && playAudio)
+            aSource.PlayOneShot(clip);
         
         win = value;
         winText.text = winMessage;
@@ -299,7 +299,7 @@ public class inGameUiManager : MonoBehaviour {
             aSource.PlayOneShot(winClip);
         
             win = value;
-        winText.text = winMessage;
+        winText.text = message;
         winPanel.SetActive(value);
         cfPanel.SetActive(!value);
         print("Win panel called.");
@@ -315,7 +315,7 @@ public class inGameUiManager : MonoBehaviour {
         if (winClip)
             aSource.PlayOneShot(winClip);
         win = value;
-        winText.text = winMessage;
+        winText.text = message;
         winPanel.SetActive(value);
         cfPanel.SetActive(!value);
         print("Win panel called.");

@@ -24,7 +24,7 @@ public class mouseDrag : MonoBehaviour {
                 new Vector3(Input.mousePosition.x, Input.mousePosition.y, temp.z));
 
             // Only x and z follow the pointer. y is kept, and both axes snap to whole units.
-            transform.position = new Vector3(Mathf.RoundToInt(curPos.x) - distance.x, transform.position.y, Mathf.RoundToInt(curPos.z - distance.z));
+            transform.position = new Vector3(Mathf.RoundToInt(curPos.x - distance.x), transform.position.y, Mathf.RoundToInt(curPos.z - distance.z));
         }
 	}
     void OnMouseDown()

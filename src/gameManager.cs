@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class gameManager : MonoBehaviour {
+
+    public static gameManager instance;
+    public int scoresToWin;
+	// Use this for initialization
+	void Awake () {
+        instance = this;
+	}
+}
