@@ -12,11 +12,12 @@ public static class Host
 {
     public const string usage = "Commands: click NAME, key NAME (Escape, P, I), mouse X Y, press NAME, release, wait N";
 
-    public static void Start()
+    // tweak: a change to the scenes' Inspector values, made before they wake (the tests use it).
+    public static void Start(Action tweak = null)
     {
         Engine.Reset();
-        Engine.AddScene("mainmenu", Scenes.MainMenu);
-        Engine.AddScene("Gameplay", Scenes.Gameplay);
+        Engine.AddScene("mainmenu", () => { Scenes.MainMenu(); tweak?.Invoke(); });
+        Engine.AddScene("Gameplay", () => { Scenes.Gameplay(); tweak?.Invoke(); });
         Application.LoadLevel("mainmenu");
         Engine.Frame();
     }

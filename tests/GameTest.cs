@@ -30,16 +30,6 @@ public abstract class GameTest
 
     protected static T Find<T>() where T : Component => UnityEngine.Object.FindObjectOfType<T>();
 
-    // The start, with a change to the scenes' Inspector values made before they wake.
-    protected static void Start(Action tweak)
-    {
-        Engine.Reset();
-        Engine.AddScene("mainmenu", () => { Scenes.MainMenu(); tweak(); });
-        Engine.AddScene("Gameplay", () => { Scenes.Gameplay(); tweak(); });
-        Application.LoadLevel("mainmenu");
-        Engine.Frame();
-    }
-
     // From the menu to a level of a mod, and past the objective panel.
     protected static void Play(int mod, int level)
     {

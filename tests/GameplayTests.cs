@@ -27,7 +27,7 @@ public class GameplayTests : GameTest
     public void ReferencesSetOnModActivatorWin()
     {
         gameManager other = null;
-        Start(() =>
+        Host.Start(() =>
         {
             if (!Find<modActivator>()) return;
             // Set in the Inspector to a manager whose own Awake has not run.

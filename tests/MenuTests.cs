@@ -28,7 +28,7 @@ public class MenuTests : GameTest
     {
         PlayerPrefs.SetString("scene1", "finished");
         PlayerPrefs.SetString("Mod1Level1", "finished");
-        Start(() => { if (Find<mainUi>()) Find<mainUi>().removePrefs = true; });
+        Host.Start(() => { if (Find<mainUi>()) Find<mainUi>().removePrefs = true; });
         var ui = Find<mainUi>();
         Assert.Equal("unfinished", PlayerPrefs.GetString("Mod1Level1"));
         Assert.True(ui.mods[0].levels[1].locked);
