@@ -51,7 +51,7 @@ public class hierarchyComponent : MonoBehaviour {
     }
     /// <summary>
     /// Destroys both the object and its button, and drops the entry. Before that, the gizmo target
-    /// is moved to another listed object.
+    /// is moved to another listed object, or cleared when none is left.
     /// </summary>
     public void removeObject(GameObject obj)
     {
@@ -59,7 +59,7 @@ public class hierarchyComponent : MonoBehaviour {
         {
             if(objects[i].obj==obj)
             {
-                if(objects.Count>0)
+                if(objects.Count>1)
                 {
                     if(i-1>=0)
                     {
@@ -72,6 +72,10 @@ public class hierarchyComponent : MonoBehaviour {
                     {
                         TransformGizmo.instance.target = objects[objects.Count-1].obj.transform;
                     }
+                }
+                else
+                {
+                    TransformGizmo.instance.target = null;
                 }
                 Destroy(objects[i].obj);
                 Destroy(objects[i].assignedButton.gameObject);
@@ -105,6 +109,8 @@ public class hierarchyComponent : MonoBehaviour {
             centrePoint = objects[0].obj.transform.position;
         if(objects.Count>0)
         {
+            // The bounds start anew at the first object, so only the listed objects count.
+            bounds = new Bounds(objects[0].obj.transform.position, new Vector3());
             for(int i=0;i<objects.Count;i++)
             {
                 bounds.Encapsulate(objects[i].obj.transform.position);

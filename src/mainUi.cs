@@ -98,6 +98,12 @@ public class mainUi : MonoBehaviour
                         mods[i].levels[j + 1].sceneButton.interactable = true;
                     }
                 }
+                // An unfinished later level stays locked on every load unless the level before it is finished.
+                else if (j > 0 && PlayerPrefs.GetString(mods[i].levels[j - 1].playerprefsString) != "finished")
+                {
+                    mods[i].levels[j].locked = true;
+                    mods[i].levels[j].sceneButton.interactable = false;
+                }
             }
         }
     }
@@ -237,6 +243,8 @@ public class mainUi : MonoBehaviour
         loadingPanel.SetActive(isLoading);
 
         async = Application.LoadLevelAsync(sceneName);
+        // Held back from the start, so the scene waits for the delay or the continue button.
+        async.allowSceneActivation = false;
         print("Loading " + sceneName + "Level...");
     }
     public void activateScene()

@@ -245,11 +245,11 @@ namespace UnityEngine
         public float progress;
         public bool allowSceneActivation = true;
 
-        // Climbs to 0.9; the scene switches in a later step, and only while activation is allowed.
+        // Climbs to 0.9, and the scene switches as soon as it is there while activation is allowed.
         internal void Step()
         {
+            progress = Math.Min(0.9f, progress + 0.15f);
             if (progress >= 0.9f && allowSceneActivation) { progress = 1; Engine.Load(scene); }
-            else progress = Math.Min(0.9f, progress + 0.15f);
         }
     }
 

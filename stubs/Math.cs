@@ -23,6 +23,7 @@ namespace UnityEngine
     {
         Vector3 min, max;
         public Vector3 center => (min + max) * 0.5f;
+        public Bounds(Vector3 center, Vector3 size) { min = center - size * 0.5f; max = center + size * 0.5f; }
 
         public void Encapsulate(Vector3 point)
         {

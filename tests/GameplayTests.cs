@@ -173,10 +173,11 @@ public class GameplayTests : GameTest
         list.removeObject(barrel);
         Assert.False(barrel || barrelButton);
         Assert.Same(crate.transform, TransformGizmo.instance.target);
-        // The centre takes in what the bounds held before: here the origin.
+        // The centre is the listed crate's alone, with nothing of the origin or the removed barrel.
         Do("key I");
-        Assert.Equal(new Vector3(2, 11, -6.5f), Camera.main.transform.position);
+        Assert.Equal(new Vector3(4, 12, -3), Camera.main.transform.position);
         list.removeObject(crate);
+        Assert.Null(TransformGizmo.instance.target);
         Do("key I");
         Assert.Equal(new Vector3(0, 10, -10), Camera.main.transform.position);
     }

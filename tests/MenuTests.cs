@@ -34,6 +34,9 @@ public class MenuTests : GameTest
         Assert.True(ui.mods[0].levels[1].locked);
         Assert.False(ui.mods[0].levels[1].sceneButton.interactable);
         Assert.False(ui.totalScenes[1].sceneButton.interactable);
+        // The next launch keeps the unreached level locked.
+        Host.Start();
+        Assert.False(Find<mainUi>().mods[0].levels[1].sceneButton.interactable);
     }
 
     [Fact]
