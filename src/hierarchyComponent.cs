@@ -35,9 +35,8 @@ public class hierarchyComponent : MonoBehaviour {
         // own name both match the object's name.
         Button newButton = Instantiate(refButton, buttonsParent);
         Text currentName = newButton.GetComponentInChildren<Text>();
-        string m_name = obj.name;
-        currentName.text = m_name;
-        newButton.name = m_name;
+        currentName.text = obj.name;
+        newButton.name = obj.name;
         // The delegate captures this call's obj and newButton, so each button keeps targeting its
         // own object after other entries are removed.
         newButton.onClick.AddListener(delegate
@@ -119,28 +118,25 @@ public class hierarchyComponent : MonoBehaviour {
         }
         return centrePoint;
     }
-    public void setTarget(Transform target, Button but)
+    public void setTarget(Transform target, Button button)
     {
         TransformGizmo.instance.target = target;
         // The target must carry a refContainer. The camera's x follows the target, y sits above it
         // by the stored y, and z uses the stored value as is. Example: target at (4,2,7) with
         // stored (0,3,-10) puts the camera at (4,5,-10).
         var cameraPosition = target.GetComponent<refContainer>().initCameraPosition;
-        var adjustedCameraPosition = new Vector3(target.position.x, target.position.y + cameraPosition.y, cameraPosition.z);
-        Camera.main.transform.position = adjustedCameraPosition;
+        Camera.main.transform.position = new Vector3(target.position.x, target.position.y + cameraPosition.y, cameraPosition.z);
         Camera.main.transform.LookAt(target);
         // Every button is set back to white with black text first, so only the clicked one is left
         // highlighted blue with white text.
         for(int i=0;i<objects.Count;i++)
         {
-            Color original = Color.white;
-            objects[i].assignedButton.image.color = original;
+            objects[i].assignedButton.image.color = Color.white;
             objects[i].assignedButton.GetComponentInChildren<Text>().color = Color.black;
             if (TransformGizmo.instance.target == target)
             {
-                Color non = Color.blue;
-                but.image.color = non;
-                but.GetComponentInChildren<Text>().color = Color.white;
+                button.image.color = Color.blue;
+                button.GetComponentInChildren<Text>().color = Color.white;
             }
         }
     }
