@@ -18,10 +18,10 @@ public class mouseDrag : MonoBehaviour {
         {
             // The object's screen depth is used so the pointer is projected at the object's own
             // distance from the camera.
-            Vector3 temp = Camera.main.WorldToScreenPoint(transform.position);
+            Vector3 screenPosition = Camera.main.WorldToScreenPoint(transform.position);
 
             Vector3 curPos = Camera.main.ScreenToWorldPoint(
-                new Vector3(Input.mousePosition.x, Input.mousePosition.y, temp.z));
+                new Vector3(Input.mousePosition.x, Input.mousePosition.y, screenPosition.z));
 
             // Only x and z follow the pointer. y is kept, and both axes snap to whole units.
             transform.position = new Vector3(Mathf.RoundToInt(curPos.x - distance.x), transform.position.y, Mathf.RoundToInt(curPos.z - distance.z));
